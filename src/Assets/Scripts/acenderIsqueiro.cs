@@ -78,10 +78,6 @@ public class acenderIsqueiro : MonoBehaviour
             if (Input.GetKeyDown("space") && !aceso)
             {
                 Acende();
-                for (int i = 0; i < inimigos.transform.childCount; i++)
-                {
-                    inimigos.transform.GetChild(i).gameObject.GetComponent<inimigo>().Light();
-                }
             }
         }
 
