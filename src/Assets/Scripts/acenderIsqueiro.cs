@@ -7,7 +7,6 @@ public class acenderIsqueiro : MonoBehaviour
     public float waitTime = 2.0f;
     public float delay = 0.8f;
     float timer;
-    float las_timer;
     bool hasStarted;
 
     public float dark_time = 2;
@@ -83,7 +82,6 @@ public class acenderIsqueiro : MonoBehaviour
 
         if (aceso == true)
         {
-            las_timer = timer;
             delay_timer += Time.deltaTime;
             if (delay_timer >= delay)
             {
