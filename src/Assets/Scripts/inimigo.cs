@@ -160,15 +160,15 @@ public class inimigo : MonoBehaviour
                         {
                             if (no.x == ix && no.y == iy)
                             {
-                                nodo lamina = no;
+                                nodo proximo = no;
                                 no.pai = noT;
 
-                                while (lamina.pai.pai != null)
+                                while (proximo.pai.pai != null)
                                 {
-                                    lamina = lamina.pai;
+                                    proximo = proximo.pai;
                                 }
-                                x = lamina.x;
-                                y = lamina.y;
+                                x = proximo.x;
+                                y = proximo.y;
                                 transform.position = new Vector3(x, y);
                                 return;
                             }
