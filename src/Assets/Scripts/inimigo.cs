@@ -37,9 +37,9 @@ public class inimigo : MonoBehaviour
                     no.vizinhos = new List<nodo>();
                     no.solido = GameObject.Find("matrix" + i + "-" + j).GetComponent<squadrado>().solid;
                     nodos.Add(i + "-" + j, no);
-                };
+                }
             }
-        };
+        }
         for (int i = 0; i < largura; i++)
         {
             for (int j = 0; j < altura; j++)
@@ -108,7 +108,7 @@ public class inimigo : MonoBehaviour
                 }
 
             }
-        };
+        }
     }
 
     // Update is called once per frame
@@ -134,7 +134,7 @@ public class inimigo : MonoBehaviour
                     nodos[i + "-" + j].pai = null;
                 }
             }
-        };
+        }
 
         V.Add(nodos[x + "-" + y]);
         nodos[x + "-" + y].estado = 1;
@@ -196,6 +196,6 @@ public class inimigo : MonoBehaviour
                     }
                 }
             }
-        };
+        }
     }
 }

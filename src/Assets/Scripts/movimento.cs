@@ -43,7 +43,7 @@ public class movimento : MonoBehaviour
         }
         else
         {
-            GameObject.Find("Moves").GetComponent<TextMeshPro>().text = (pacos - pacos_count).ToString(); ;
+            GameObject.Find("Moves").GetComponent<TextMeshPro>().text = (pacos - pacos_count).ToString();
 
             if (walking)
             {
